@@ -1,0 +1,45 @@
+/*
+ * Loads and saves application settings kept as Name/Value rows in AppSetting, on the shared SQLite
+ * connection.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Linq;
+using Dapper;
+using ZALDAVAN.DataAccess.DataBase.SQLite;
+using ZALDAVAN.Entity;
+
+namespace ZALDAVAN.DataAccess
+{
+    public class AppSettingDAL
+    {
+        private SQLiteConnection cnn = SqLiteBaseRepository.GetInstance().SimpleDbConnection();
+
+        public List<AppSetting> GetAll()
+        {
+            List<AppSetting> list = cnn.Query<AppSetting>("select * from AppSetting ").ToList();
+            return list;
+        }
+
+        public void Update(List<AppSetting> appSettings)
+        {
+            var dbcxn = cnn.BeginTransaction();
+            try
+            {
+                foreach (AppSetting setting in appSettings)
+                {
+                    // Rows are matched by Name, so only settings already in the table change; a
+                    // name not found updates nothing and adds no row. A failure rolls back the
+                    // whole list and returns without rethrowing.
+                    cnn.Execute("Update  AppSetting  set Name=@Name,Value=@Value where Name=@Name ", setting);
+                }
+                dbcxn.Commit();
+            }
+            catch (Exception e)
+            {
+                dbcxn.Rollback();
+            }
+        }
+    }
+}

@@ -1,0 +1,81 @@
+/*
+ * Keeps servers, each with a name, address, token and Enabled flag, in the Server table on the
+ * shared SQLite connection. Insert and Update write Enabled as the text 'true', and GetAll returns
+ * only rows holding exactly that text.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Linq;
+using Dapper;
+using ZALDAVAN.Entity;
+using ZALDAVAN.DataAccess.DataBase.SQLite;
+
+namespace ZALDAVAN.DataAccess
+{
+    public class ServerDAL
+    {
+        private SQLiteConnection cnn = SqLiteBaseRepository.GetInstance().SimpleDbConnection();
+
+        public void Enabled(Server Server)
+        {
+            cnn.Execute("Update   Server  set Enabled =@Enabled where ID=@ID ", Server);
+        }
+
+        public void EnabledAll(bool enable)
+        {
+            cnn.Execute("Update   Server  set Enabled ='" +enable+"'");
+        }
+
+        public void Update(Server Server)
+        {
+            // Saving edits also sets Enabled to 'true', so an edited server shows up in GetAll
+            // again even if it was disabled.
+            cnn.Execute("Update  Server  set Name=@Name,Address=@Address,Token=@Token,Enabled='true' where ID=@ID ", Server);
+        }
+
+        /// <summary>
+        /// 插入
+        /// </summary>
+        /// <param name="Server"></param>
+        public void Insert(Server Server)
+        {
+            var dbcxn = cnn.BeginTransaction();
+            try
+            {
+                // Removing any row with the same Address first keeps one row per address; in the
+                // transaction a failed insert also undoes this delete, leaving the old row, and no
+                // exception reaches the caller.
+                cnn.Execute("Delete   from  Server  Where Address=@Address", Server);
+                cnn.Execute("Insert  INTO Server  ( Name,  Address,Token,Enabled) VALUES  ( @Name, @Address,@Token,'true')", Server);
+                dbcxn.Commit();
+            }
+            catch (Exception e)
+            {
+                dbcxn.Rollback();
+            }
+        }
+
+        /// <summary>
+        /// 按ID删除
+        /// </summary>
+        /// <param name="Server"></param>
+        public void DeleteById(Server Server)
+        {
+            cnn.Execute("delete from   Server  where ID=@ID ", Server);
+        }
+
+        public Server GetByAddress(Server mServer)
+        {
+            // Returns the first row with that address, or null, whatever its Enabled value.
+            Server Server = cnn.Query<Server>("select * from Server where Address=@Address ", mServer).FirstOrDefault();
+            return Server;
+        }
+
+        public List<Server> GetAll()
+        {
+            List<Server> list =  cnn.Query<Server>("select * from Server where Enabled='true'").ToList();
+          return list;
+        }
+    }
+}
