@@ -1,0 +1,8 @@
+namespace ZALDAVAN.Entity
+{
+    public class CircleSourceGroup
+    {
+        public int ID { get; set; }
+        public string GroupName { get; set; }
+    }
+}

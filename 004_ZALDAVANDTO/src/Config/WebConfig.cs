@@ -1,0 +1,6 @@
+namespace ZALDAVAN.DTO.Config
+{
+    public class WebConfig
+    {
+    }
+}

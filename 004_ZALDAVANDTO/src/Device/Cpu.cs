@@ -1,0 +1,6 @@
+namespace ZALDAVAN.DTO.Device
+{
+    public class Cpu
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZALDAVAN.DTO.Message
+{
+    public class WxMessage
+    {
+    }
+}
