@@ -20,23 +20,23 @@ namespace ZALDAVAN.DataAccess
         {
 
             // The direct cast relies on Dapper's default buffered Query returning a List.
-            List<FriendCategory> list = (List<FriendCategory>)cnn.Query<FriendCategory>("select *  from DeviceGroup order by Name ");
+            List<FriendCategory> list = (List<FriendCategory>)cnn.Query<FriendCategory>("select *  from FriendCategory order by Name ");
             return list;
         }
 
         public void AddCount(string serial, string category)
         {
-            cnn.Execute("Update FriendCategory set Count=Count+1 ");
+            cnn.Execute("Update FriendCategory set Count=Count+1 where Serial=@Serial and Name=@Name", new { Serial = serial, Name = category });
         }
 
         public FriendCategory GetLast()
         {
-            FriendCategory last = cnn.Query<FriendCategory>("select *  from DeviceGroup order by Name desc ").FirstOrDefault();
+            FriendCategory last = cnn.Query<FriendCategory>("select *  from FriendCategory order by Name desc ").FirstOrDefault();
             return last;
         }
         public FriendCategory GetLastBySerial(string serial)
         {
-            FriendCategory friendCategory = cnn.Query<FriendCategory>("select *  from DeviceGroup where  serial=@Serial  order by Name desc ", new { Serial = serial }).FirstOrDefault();
+            FriendCategory friendCategory = cnn.Query<FriendCategory>("select *  from FriendCategory where  serial=@Serial  order by Name desc ", new { Serial = serial }).FirstOrDefault();
             return friendCategory;
         }
 

@@ -24,7 +24,7 @@ namespace ZALDAVAN.DataAccess
 
         public void EnabledAll(bool enable)
         {
-            cnn.Execute("Update   Server  set Enabled ='" +enable+"'");
+            cnn.Execute("Update   Server  set Enabled =@Enabled", new { Enabled = enable ? "true" : "false" });
         }
 
         public void Update(Server Server)

@@ -145,7 +145,7 @@ namespace ZALDAVAN.DTO.Device
             {
                 int? wid = display == null ? 0 : display.width;
                 int? het = display == null ? 0 : display.height;
-                return display == null ? 0 : wid / het;
+                return display == null ? 0 : (float?)wid / het;
             }
         }
 
