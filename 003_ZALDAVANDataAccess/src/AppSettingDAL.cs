@@ -31,7 +31,7 @@ namespace ZALDAVAN.DataAccess
                 {
                     // Rows are matched by Name, so only settings already in the table change; a
                     // name not found updates nothing and adds no row. A failure rolls back the
-                    // whole list and returns without rethrowing.
+                    // whole list and is rethrown.
                     cnn.Execute("Update  AppSetting  set Name=@Name,Value=@Value where Name=@Name ", setting);
                 }
                 dbcxn.Commit();
@@ -39,6 +39,7 @@ namespace ZALDAVAN.DataAccess
             catch (Exception e)
             {
                 dbcxn.Rollback();
+                throw;
             }
         }
     }

@@ -77,7 +77,7 @@ namespace ZALDAVAN.DataAccess
                 {
                     // Each row takes the Category set on its own object, so one call can move
                     // phrases into different categories; any failure rolls back the whole list and
-                    // returns without rethrowing.
+                    // is rethrown.
                     cnn.Execute("Update  CommonWord  set Category=@Category  where ID=@ID ", word);
                 }
                 dbcxn.Commit();
@@ -85,6 +85,7 @@ namespace ZALDAVAN.DataAccess
             catch (Exception e)
             {
                 dbcxn.Rollback();
+                throw;
             }
         }
 
@@ -182,6 +183,7 @@ namespace ZALDAVAN.DataAccess
             catch (Exception e)
             {
                 dbcxn.Rollback();
+                throw;
             }
         }
 

@@ -46,8 +46,9 @@ namespace ZALDAVAN.DataAccess
             catch (Exception e) 
             {
                 // A failure on any device rolls back the whole batch, so no earlier device in the
-                // list stays moved; the method then returns without rethrowing.
+                // list stays moved; the error is then rethrown.
                 dbcxn.Rollback();
+                throw;
             }  
         }
 

@@ -44,7 +44,7 @@ namespace ZALDAVAN.DataAccess
             try
             {
                 // Removing any row with the same Address first keeps one row per address; in the
-                // transaction a failed insert also undoes this delete, leaving the old row, and no
+                // transaction a failed insert also undoes this delete, leaving the old row, and the
                 // exception reaches the caller.
                 cnn.Execute("Delete   from  Server  Where Address=@Address", Server);
                 cnn.Execute("Insert  INTO Server  ( Name,  Address,Token,Enabled) VALUES  ( @Name, @Address,@Token,'true')", Server);
@@ -53,6 +53,7 @@ namespace ZALDAVAN.DataAccess
             catch (Exception e)
             {
                 dbcxn.Rollback();
+                throw;
             }
         }
 

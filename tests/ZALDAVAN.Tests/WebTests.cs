@@ -86,6 +86,9 @@ namespace ZALDAVAN.Tests
             for (int i = 0; i < 100 && !farm.Log().Contains("display emulator-5554: on"); i++) Thread.Sleep(100);
             Assert.Contains("display emulator-5554: size 108x228", farm.Log());
             Assert.Contains("display emulator-5554: on", farm.Log());
+            var socket = list.devices[0].DisplayWebSocket;
+            list.devices[0].Merge(new DeviceData { present = true, ready = true, display = list.devices[0].display });
+            Assert.Same(socket, list.devices[0].DisplayWebSocket);
         }
     }
 }

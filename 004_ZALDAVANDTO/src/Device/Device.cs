@@ -55,14 +55,17 @@ namespace ZALDAVAN.DTO.Device
             if(ready.HasValue&&ready.Value&&present.HasValue&&present.Value && DisplayUrl!=null)
             {
                 RunStatus = "已连接";
-                // A new socket is built on each call. Handlers are attached before Open so that
-                // Opened is not missed.
-                DisplayWebSocket = new WebSocket(DisplayUrl, "", null, null, "", "", WebSocketVersion.None, null);
-                DisplayWebSocket.Opened += Websocket_Opened;
-                DisplayWebSocket.Error += Websocket_Error;
-                DisplayWebSocket.Closed += Websocket_Closed;
-                DisplayWebSocket.MessageReceived += Websocket_MessageReceived;
-                DisplayWebSocket.DataReceived += WebSocket_DataReceived;
+                // The socket is built once and reused by later calls. Handlers are attached before
+                // Open so that Opened is not missed.
+                if (DisplayWebSocket == null)
+                {
+                    DisplayWebSocket = new WebSocket(DisplayUrl, "", null, null, "", "", WebSocketVersion.None, null);
+                    DisplayWebSocket.Opened += Websocket_Opened;
+                    DisplayWebSocket.Error += Websocket_Error;
+                    DisplayWebSocket.Closed += Websocket_Closed;
+                    DisplayWebSocket.MessageReceived += Websocket_MessageReceived;
+                    DisplayWebSocket.DataReceived += WebSocket_DataReceived;
+                }
 				if (DisplayWebSocket.State == WebSocketState.Closed||DisplayWebSocket.State==WebSocketState.None)
 				{
 					DisplayWebSocket.Open();
