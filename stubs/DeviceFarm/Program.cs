@@ -1,10 +1,10 @@
 /*
- * Stand-in for the device-farm server that the 006 clients and Device's display socket talk to.
- * It is not the real server: it keeps sign-in sessions in memory, stores uploaded images in a
- * folder of its own, lists the devices of devices.json, and logs the commands sent to each
- * device's display socket without sending any frames. It listens on 127.0.0.1 only, on the port of
- * the Port setting (appsettings.json, or --Port on the command line); the Token setting is the
- * bearer token that the device list accepts.
+ * Stand-in for the device-farm server that the ZALDAVAN.WebService clients and Device's display
+ * socket talk to. It is not the real server: it keeps sign-in sessions in memory, stores uploaded
+ * images in a folder of its own, lists the devices of devices.json, and logs the commands sent to
+ * each device's display socket without sending any frames. It listens on 127.0.0.1 only, on the
+ * port of the Port setting (appsettings.json, or --Port on the command line); the Token setting is
+ * the bearer token that the device list accepts.
  */
 using System.Collections.Concurrent;
 using System.Net.WebSockets;

@@ -7,8 +7,9 @@ using ZALDAVAN.DataAccess.DataBase.SQLite;
 namespace ZALDAVAN.Tests
 {
     /// <summary>
-    /// Lays the database from 003's GCConfig.sql in a temporary working directory before the first
-    /// DAL is made; the shared connection is opened once and then follows that directory.
+    /// Lays the database from ZALDAVAN.DataAccess's GCConfig.sql in a temporary working directory
+    /// before the first DAL is made; the shared connection is opened once and then follows that
+    /// directory.
     /// </summary>
     public class DatabaseFixture
     {
