@@ -51,8 +51,7 @@ namespace ZALDAVAN.WebService
             if (response.ErrorException != null)
             {
                 const string message = "Error retrieving response.  Check inner details for more info.";
-                var twilioException = new ApplicationException(message, response.ErrorException);
-                throw twilioException;
+                throw new ApplicationException(message, response.ErrorException);
             }
             return response.Data;
         }

@@ -35,7 +35,7 @@ namespace ZALDAVAN.WebService
         /// <summary>
         /// call action
         /// </summary>
-        public List<RestResponseCookie >  Execute<IList>(RestRequest request) where IList : new()
+        public List<RestResponseCookie >  Execute<T>(RestRequest request) where T : new()
         {
             // Forces GET and clears parameters, overriding anything the caller set on the request.
             request.Method = Method.GET;
@@ -44,7 +44,7 @@ namespace ZALDAVAN.WebService
             request.Parameters.Clear();
             var client = new RestClient();
             client.BaseUrl = new Uri(this._baseUrl);
-            var response = client.Execute<IList>(request);
+            var response = client.Execute<T>(request);
 
             // Non-200 responses give null, so callers must check before passing the result to the
             // cookie-based APIs.

@@ -74,8 +74,7 @@ namespace ZALDAVAN.WebService
 
             // Any non-200 status returns null rather than throwing.
             if (response.StatusCode != HttpStatusCode.OK) return null;
-            var cookies = response.Data;
-            return cookies;
+            return response.Data;
         }
 
         public Dictionary<string, string> GetCall()
