@@ -18,13 +18,12 @@ namespace ZALDAVAN.DataAccess
 
         public List<AppSetting> GetAll()
         {
-            List<AppSetting> list = cnn.Query<AppSetting>("select * from AppSetting ").ToList();
-            return list;
+            return cnn.Query<AppSetting>("select * from AppSetting ").ToList();
         }
 
         public void Update(List<AppSetting> appSettings)
         {
-            var dbcxn = cnn.BeginTransaction();
+            var transaction = cnn.BeginTransaction();
             try
             {
                 foreach (AppSetting setting in appSettings)
@@ -34,11 +33,11 @@ namespace ZALDAVAN.DataAccess
                     // whole list and is rethrown.
                     cnn.Execute("Update  AppSetting  set Name=@Name,Value=@Value where Name=@Name ", setting);
                 }
-                dbcxn.Commit();
+                transaction.Commit();
             }
             catch (Exception e)
             {
-                dbcxn.Rollback();
+                transaction.Rollback();
                 throw;
             }
         }

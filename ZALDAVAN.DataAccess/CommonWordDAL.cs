@@ -70,7 +70,7 @@ namespace ZALDAVAN.DataAccess
         /// </summary>
         public void UpdateCategory(List<CommonWord> commWords)
         {
-            var dbcxn = cnn.BeginTransaction();
+            var transaction = cnn.BeginTransaction();
             try
             {
                 foreach (var word in commWords)
@@ -80,48 +80,43 @@ namespace ZALDAVAN.DataAccess
                     // is rethrown.
                     cnn.Execute("Update  CommonWord  set Category=@Category  where ID=@ID ", word);
                 }
-                dbcxn.Commit();
+                transaction.Commit();
             }
             catch (Exception e)
             {
-                dbcxn.Rollback();
+                transaction.Rollback();
                 throw;
             }
         }
 
         public CommonWord GetById(CommonWord commonWord)
         {
-            CommonWord _commonWord = cnn.Query<CommonWord>("select * from CommonWord where ID=@ID ", commonWord).FirstOrDefault();
-            return _commonWord;
+            return cnn.Query<CommonWord>("select * from CommonWord where ID=@ID ", commonWord).FirstOrDefault();
         }
 
         public List<CommonWord> GetAll()
         {
-            List<CommonWord> list = cnn.Query<CommonWord>("select * from CommonWord ").ToList();
-            return list;
+            return cnn.Query<CommonWord>("select * from CommonWord ").ToList();
         }
 
-        public CommonWord GetByGategory(string gategory)
+        public CommonWord GetByGategory(string category)
         {
             // Returns the first row SQLite gives for the category, with no ordering, or null when
             // no row has it.
-            CommonWord _commonWord = cnn.Query<CommonWord>("select * from CommonWord where Category=@Category", new { Category = gategory }).FirstOrDefault();
-            return _commonWord;
+            return cnn.Query<CommonWord>("select * from CommonWord where Category=@Category", new { Category = category }).FirstOrDefault();
         }
 
-        public CommonWord GetByContent(string content, string gategory)
+        public CommonWord GetByContent(string content, string category)
         {
             // Matches on both Content and Category, so identical text in another category does not
             // count; null means this pair is not stored.
-            CommonWord _commonWord = cnn.Query<CommonWord>("select * from CommonWord where Content=@Content and Category=@Category", new { Content = content, Category = gategory }).FirstOrDefault();
-            return _commonWord;
+            return cnn.Query<CommonWord>("select * from CommonWord where Content=@Content and Category=@Category", new { Content = content, Category = category }).FirstOrDefault();
         }
 
        
         public List<CircleSourceGroup> getCircleGroup()
         {
-            List<CircleSourceGroup> list = cnn.Query<CircleSourceGroup>("select * from CircleSourceGroup ").ToList();
-            return list;
+            return cnn.Query<CircleSourceGroup>("select * from CircleSourceGroup ").ToList();
         }
 
         public List<CircleSource> getCircleSourceByGroupID(int groupId)
@@ -160,29 +155,28 @@ namespace ZALDAVAN.DataAccess
 
         public CircleSourceGroup GetCircleGroupByName(string groupName)
         {
-            CircleSourceGroup _commonWord = cnn.Query<CircleSourceGroup>("select * from CircleSourceGroup where GroupName=@GroupName", new { GroupName = groupName }).FirstOrDefault();
-            return _commonWord;
+            return cnn.Query<CircleSourceGroup>("select * from CircleSourceGroup where GroupName=@GroupName", new { GroupName = groupName }).FirstOrDefault();
         }
 
         public void AddCircleSource(CircleSource circleSource)
         {
-            cnn.Execute("INSERT INTO  CircleSource  ( Content,TYPE,EditTime,PATH,GroupID) VALUES  ( @Content,@TYPE,@EditTime,@PATH,@GroupID)", circleSource); ;
+            cnn.Execute("INSERT INTO  CircleSource  ( Content,TYPE,EditTime,PATH,GroupID) VALUES  ( @Content,@TYPE,@EditTime,@PATH,@GroupID)", circleSource);
         }
 
         public void DeleteCircleSource(List<CircleSource> list)
         {
-            var dbcxn = cnn.BeginTransaction();
+            var transaction = cnn.BeginTransaction();
             try
             {
                 foreach (var circle in list)
                 {
                     cnn.Execute("delete from CircleSource  where ID=@ID ", circle);
                 }
-                dbcxn.Commit();
+                transaction.Commit();
             }
             catch (Exception e)
             {
-                dbcxn.Rollback();
+                transaction.Rollback();
                 throw;
             }
         }

@@ -20,8 +20,7 @@ namespace ZALDAVAN.DataAccess
         public List<DeviceDetail> GetAll()
         {
 
-            List<DeviceDetail> list =  cnn.Query<DeviceDetail>("select * from DeviceDetail ").ToList();
-            return list;
+            return cnn.Query<DeviceDetail>("select * from DeviceDetail ").ToList();
         }
 
         /// <summary>
@@ -29,7 +28,7 @@ namespace ZALDAVAN.DataAccess
         /// </summary>
         public void Insert(List<DeviceDetail> devices)
         {
-            var dbcxn = cnn.BeginTransaction(); 
+            var transaction = cnn.BeginTransaction(); 
             try 
             {
 
@@ -41,13 +40,13 @@ namespace ZALDAVAN.DataAccess
                     cnn.Execute("Delete  from   DeviceDetail  where Serial=@Serial ;", device);
                     cnn.Execute("Insert  into   DeviceDetail (GroupID,Serial)  Values (@GroupID,@Serial) ", device);
                 }
-                dbcxn.Commit();
+                transaction.Commit();
             }
             catch (Exception e) 
             {
                 // A failure on any device rolls back the whole batch, so no earlier device in the
                 // list stays moved; the error is then rethrown.
-                dbcxn.Rollback();
+                transaction.Rollback();
                 throw;
             }  
         }

@@ -18,10 +18,7 @@ namespace ZALDAVAN.DataAccess
 
         public List<DeviceGroup> GetAll()
         {
-            List<DeviceGroup> list = null;
-
-            list =  cnn.Query<DeviceGroup>("select * from DeviceGroup").ToList();
-            return list;
+            return cnn.Query<DeviceGroup>("select * from DeviceGroup").ToList();
         }
 
         /// <summary>
@@ -39,8 +36,7 @@ namespace ZALDAVAN.DataAccess
         {
             // ExecuteScalar reads the first column of the first row, so an unknown name gives the
             // int default 0 and duplicate names give only the first matching ID.
-            int i = cnn.ExecuteScalar<int>("select ID from   DeviceGroup where  Name  = @Name", new { Name = groupName });
-            return i;  
+            return cnn.ExecuteScalar<int>("select ID from   DeviceGroup where  Name  = @Name", new { Name = groupName });
         }
 
         /// <summary>

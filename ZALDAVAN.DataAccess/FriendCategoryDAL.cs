@@ -20,8 +20,7 @@ namespace ZALDAVAN.DataAccess
         {
 
             // The direct cast relies on Dapper's default buffered Query returning a List.
-            List<FriendCategory> list = (List<FriendCategory>)cnn.Query<FriendCategory>("select *  from FriendCategory order by Name ");
-            return list;
+            return (List<FriendCategory>)cnn.Query<FriendCategory>("select *  from FriendCategory order by Name ");
         }
 
         public void AddCount(string serial, string category)
@@ -31,13 +30,11 @@ namespace ZALDAVAN.DataAccess
 
         public FriendCategory GetLast()
         {
-            FriendCategory last = cnn.Query<FriendCategory>("select *  from FriendCategory order by Name desc ").FirstOrDefault();
-            return last;
+            return cnn.Query<FriendCategory>("select *  from FriendCategory order by Name desc ").FirstOrDefault();
         }
         public FriendCategory GetLastBySerial(string serial)
         {
-            FriendCategory friendCategory = cnn.Query<FriendCategory>("select *  from FriendCategory where  serial=@Serial  order by Name desc ", new { Serial = serial }).FirstOrDefault();
-            return friendCategory;
+            return cnn.Query<FriendCategory>("select *  from FriendCategory where  serial=@Serial  order by Name desc ", new { Serial = serial }).FirstOrDefault();
         }
 
         public int Insert(FriendCategory friendCategory)

@@ -20,8 +20,7 @@ namespace ZALDAVAN.DataAccess
 
             // Ordering by Serial puts each device's friends next to each other; the cast relies on
             // Dapper's buffered Query returning a List.
-            List<Friends> list = (List<Friends>)cnn.Query<Friends>("select *  from Friends order by Serial ");
-            return list;
+            return (List<Friends>)cnn.Query<Friends>("select *  from Friends order by Serial ");
         }
 
         public void Insert(Friends friend)

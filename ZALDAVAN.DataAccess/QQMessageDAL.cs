@@ -20,8 +20,7 @@ namespace ZALDAVAN.DataAccess
 
         public List<QQMessage> GetAll()
         {
-            List<QQMessage> list =  cnn.Query<QQMessage>("select * from QQMessage ").ToList();
-            return list;
+            return cnn.Query<QQMessage>("select * from QQMessage ").ToList();
         }
 
         /// <summary>

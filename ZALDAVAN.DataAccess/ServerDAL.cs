@@ -40,7 +40,7 @@ namespace ZALDAVAN.DataAccess
         /// <param name="Server"></param>
         public void Insert(Server Server)
         {
-            var dbcxn = cnn.BeginTransaction();
+            var transaction = cnn.BeginTransaction();
             try
             {
                 // Removing any row with the same Address first keeps one row per address; in the
@@ -48,11 +48,11 @@ namespace ZALDAVAN.DataAccess
                 // exception reaches the caller.
                 cnn.Execute("Delete   from  Server  Where Address=@Address", Server);
                 cnn.Execute("Insert  INTO Server  ( Name,  Address,Token,Enabled) VALUES  ( @Name, @Address,@Token,'true')", Server);
-                dbcxn.Commit();
+                transaction.Commit();
             }
             catch (Exception e)
             {
-                dbcxn.Rollback();
+                transaction.Rollback();
                 throw;
             }
         }
@@ -66,17 +66,15 @@ namespace ZALDAVAN.DataAccess
             cnn.Execute("delete from   Server  where ID=@ID ", Server);
         }
 
-        public Server GetByAddress(Server mServer)
+        public Server GetByAddress(Server server)
         {
             // Returns the first row with that address, or null, whatever its Enabled value.
-            Server Server = cnn.Query<Server>("select * from Server where Address=@Address ", mServer).FirstOrDefault();
-            return Server;
+            return cnn.Query<Server>("select * from Server where Address=@Address ", server).FirstOrDefault();
         }
 
         public List<Server> GetAll()
         {
-            List<Server> list =  cnn.Query<Server>("select * from Server where Enabled='true'").ToList();
-          return list;
+            return cnn.Query<Server>("select * from Server where Enabled='true'").ToList();
         }
     }
 }
