@@ -146,9 +146,7 @@ namespace ZALDAVAN.DTO.Device
         {
             get
             {
-                int? wid = display == null ? 0 : display.width;
-                int? het = display == null ? 0 : display.height;
-                return display == null ? 0 : (float?)wid / het;
+                return display == null ? 0 : (float)display.width / display.height;
             }
         }
 
@@ -156,11 +154,11 @@ namespace ZALDAVAN.DTO.Device
         private void Websocket_Opened(object sender, EventArgs e)
         {
             // A card preview asks for a tenth of the native size, e.g. 1080x1920 gives 108x192.
-            int widthMac = (int)(display.width / 10);
-            int heightMac = (int)(display.height / 10);
+            int previewWidth = display.width / 10;
+            int previewHeight = display.height / 10;
             if (!isSelected)
             {
-                DisplayWebSocket.Send("size " + widthMac + "x" + heightMac);
+                DisplayWebSocket.Send("size " + previewWidth + "x" + previewHeight);
             }
             else
             {
@@ -194,7 +192,7 @@ namespace ZALDAVAN.DTO.Device
             try
             {
                 DisplayWebSocket.Open();
-                System.Threading.Thread.Sleep(1000);
+                Thread.Sleep(1000);
             }
             catch (Exception ex)
             {
